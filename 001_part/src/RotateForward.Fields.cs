@@ -1,0 +1,7 @@
+public partial class RotateForward
+{
+	/// <summary>
+	/// Degrees turned per second.
+	/// </summary>
+	public float draai;
+}

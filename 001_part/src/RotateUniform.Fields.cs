@@ -1,0 +1,7 @@
+public partial class RotateUniform
+{
+	/// <summary>
+	/// Degrees turned per second.
+	/// </summary>
+	public float draai;
+}

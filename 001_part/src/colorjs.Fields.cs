@@ -1,0 +1,4 @@
+public partial class colorjs
+{
+	public global::UnityEngine.Light lt;
+}

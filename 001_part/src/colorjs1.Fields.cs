@@ -1,0 +1,4 @@
+public partial class colorjs1
+{
+	public global::UnityEngine.Light lt;
+}
