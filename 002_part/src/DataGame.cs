@@ -135,12 +135,6 @@ public class DataGame : ScriptableObject
             foreach (Transform obj in objs)
             {
 
-                // Inside the loop, so done runs once per scene Transform, not once per reload.
-                if (null != done)
-                {
-                    done(user, www);
-                }
-
                 // execute if we have updatables
                 if (ExecuteEvents.CanHandleEvent<IGameUpdatable>(obj.gameObject))
                 {
@@ -149,6 +143,12 @@ public class DataGame : ScriptableObject
                         new GameEventData(this),
                         (IGameUpdatable handler, BaseEventData eventData) => { handler.OnGameUpdated(ExecuteEvents.ValidateEventData<GameEventData>(eventData)); });
                 }
+            }
+
+            // Once per reload, after the scene's objects are told.
+            if (null != done)
+            {
+                done(user, www);
             }
 
         });
@@ -170,12 +170,6 @@ public class DataGame : ScriptableObject
             foreach (Transform obj in objs)
             {
 
-                // Inside the loop, so done runs once per scene Transform.
-                if (null != done)
-                {
-                    done(user, www);
-                }
-
                 // execute if we have reloadables
                 if (ExecuteEvents.CanHandleEvent<IGameReloadable>(obj.gameObject))
                 {
@@ -194,6 +188,12 @@ public class DataGame : ScriptableObject
                         (IGameUpdatable handler, BaseEventData eventData) => { handler.OnGameUpdated(ExecuteEvents.ValidateEventData<GameEventData>(eventData)); });
                 }
 
+            }
+
+            // Once per reload, after the scene's objects are told.
+            if (null != done)
+            {
+                done(user, www);
             }
         });
     }

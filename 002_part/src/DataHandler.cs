@@ -90,23 +90,25 @@ public class DataHandler<T, U> : ScriptableObject where T: DataInstance where U:
 	}
 
 	/// <summary>
-	/// Only the success callback is forwarded, so on a failed request done is never called.
+	/// Successful and failed replies are both handed on; callers check www.error.
 	/// </summary>
 	protected void _Request(string url, WWWForm form, System.Action<WWW> www=null)
 	{
-		this.context.Request(url, form, (request) => 
+		System.Action<WWW> reply = (request) => 
 		{
 			if (www != null)
 				www(request);
-		});
+		};
+		this.context.Request(url, form, reply, reply);
 	}
 
 	protected void _Request(string url, System.Action<WWW> www=null)
 	{
-		this.context.Request(url, (request) => 
+		System.Action<WWW> reply = (request) => 
 		{
 			if (www != null)
 				www(request);
-		});
+		};
+		this.context.Request(url, reply, reply);
 	}
 }
