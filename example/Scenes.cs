@@ -39,6 +39,7 @@ public static class Scenes
         switch (name)
         {
             case "menu": Menu(); break;
+            case "hangar": case "garage": case "shop": case "world": GameScene(); break;
             default: throw new ArgumentException("no scene " + name);
         }
     }
@@ -60,6 +61,42 @@ public static class Scenes
         New<colortime>("Planet", typeof(Renderer)).GetComponent<Renderer>().sharedMaterial = new Material("planet");
         New<Blackhole>("Blackhole", typeof(Renderer)).GetComponent<Renderer>().sharedMaterial = new Material("blackhole");
         New<SimpleRotateScale>("Twister");
+    }
+
+    /// <summary>
+    /// Loads the catalogue into the ship module and entity type handlers, once, and gives each record
+    /// without a prefab a blank placeholder.
+    /// </summary>
+    static void LoadCatalogue()
+    {
+        __catalogueLoaded = true;
+        data.shipModuleHandler.Load((modules, www) =>
+        {
+            foreach (DataShipModule m in modules) if (!m.prefab) m.prefab = Placeholder(m.name);
+        });
+        data.entityTypeHandler.Load((types, www) =>
+        {
+            foreach (DataEntityType t in types) if (!t.prefab) t.prefab = Placeholder(t.name);
+        });
+    }
+
+    static GameObject Placeholder(string name)
+    {
+        GameObject placeholder = new GameObject(name, typeof(BoxCollider));
+        Engine.MakeAsset(placeholder);
+        return placeholder;
+    }
+
+    /// <summary>The camera, the player's panel and the Game that starts the scene.</summary>
+    static Game GameScene()
+    {
+        if (!__catalogueLoaded) LoadCatalogue();
+        New<Camera>("Main Camera").transform.position = new Vector3(0, 0, -10);
+        GameUserPanel panel = UI<GameUserPanel>("User Panel", null);
+        panel.label = UI<Text>("Label", panel.transform);
+        Game start = New<Game>("Game");
+        start.game = game;
+        return start;
     }
 
     static T New<T>(string name, params Type[] components) where T : Component

@@ -184,13 +184,23 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        /// <summary>Runs the routine to its end at once, waiting on each yielded request.</summary>
+        /// <summary>
+        /// Runs the routine to its end at once, waiting on each yielded request; an exception ends
+        /// the routine and is logged, as the engine does.
+        /// </summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            while (routine.MoveNext())
+            try
             {
-                if (routine.Current is WWW www) www.Wait();
-                else if (routine.Current is IEnumerator inner) StartCoroutine(inner);
+                while (routine.MoveNext())
+                {
+                    if (routine.Current is WWW www) www.Wait();
+                    else if (routine.Current is IEnumerator inner) StartCoroutine(inner);
+                }
+            }
+            catch (Exception e)
+            {
+                Debug.LogError(e.ToString());
             }
         }
     }
