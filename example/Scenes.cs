@@ -39,7 +39,8 @@ public static class Scenes
         switch (name)
         {
             case "menu": Menu(); break;
-            case "hangar": case "garage": case "shop": case "world": GameScene(); break;
+            case "hangar": Hangar(); break;
+            case "garage": case "shop": case "world": GameScene(null); break;
             default: throw new ArgumentException("no scene " + name);
         }
     }
@@ -87,8 +88,11 @@ public static class Scenes
         return placeholder;
     }
 
-    /// <summary>The camera, the player's panel and the Game that starts the scene.</summary>
-    static Game GameScene()
+    /// <summary>
+    /// The camera, the player's panel and, last, so that the controllers start first, the Game
+    /// with its events wired.
+    /// </summary>
+    static void GameScene(UnityAction<DataGame> initialized, params UnityAction<DataGame>[] reloaded)
     {
         if (!__catalogueLoaded) LoadCatalogue();
         New<Camera>("Main Camera").transform.position = new Vector3(0, 0, -10);
@@ -96,7 +100,54 @@ public static class Scenes
         panel.label = UI<Text>("Label", panel.transform);
         Game start = New<Game>("Game");
         start.game = game;
-        return start;
+        if (initialized != null) start.onInitialized.AddListener(initialized);
+        foreach (UnityAction<DataGame> loaded in reloaded) start.onReloaded.AddListener(loaded);
+    }
+
+    static void Hangar()
+    {
+        HangarInitiator hangar = New<HangarInitiator>("Hangar");
+        hangar.game = game;
+        hangar.userShipPreview = new GameObject("Preview");
+        Transform ui = new GameObject("Canvas", typeof(RectTransform)).transform;
+        Texts(hangar, ui);
+        hangar.playAction = UIButton("Play", ui, hangar.Play).gameObject;
+        hangar.otherActions = new[] { UIButton("Garage", ui, hangar.Garage).gameObject, UIButton("Edit", ui, hangar.EditDialog).gameObject, UIButton("Delete", ui, hangar.DeleteDialog).gameObject };
+        UIButton("Add", ui, hangar.AddDialog);
+        hangar.addDialog = Dialog("Add Dialog", ui);
+        hangar.editDialog = Dialog("Edit Dialog", ui);
+        hangar.editName = UI<InputField>("Name", hangar.editDialog.transform);
+        hangar.deleteDialog = Dialog("Delete Dialog", ui);
+        HangarUserShipList list = New<HangarUserShipList>("Ship List");
+        list.panel = UI<RectTransform>("Ships", list.transform);
+        list.showIfEmpty = UI<Text>("No Ships", list.transform).gameObject;
+        list.buttonPrefab = Prefab<HangarUserShipButton>("Ship Button");
+        GameScene(null, hangar.Loaded, list.Loaded);
+    }
+
+    /// <summary>A Text for each of the controller's Text fields, named after the field.</summary>
+    static void Texts(Component controller, Transform parent)
+    {
+        foreach (FieldInfo f in controller.GetType().GetFields())
+            if (f.FieldType == typeof(Text)) f.SetValue(controller, UI<Text>(f.Name, parent));
+    }
+
+    static GameObject Dialog(string name, Transform parent)
+    {
+        GameObject dialog = UI<RectTransform>(name, parent).gameObject;
+        dialog.SetActive(false);
+        return dialog;
+    }
+
+    /// <summary>A list button prefab: a Button with a label, and T told its label (and button).</summary>
+    static T Prefab<T>(string name) where T : Component
+    {
+        Button button = UI<Button>(name, null);
+        T item = button.gameObject.AddComponent<T>();
+        typeof(T).GetField("label").SetValue(item, UI<Text>("Label", button.transform));
+        typeof(T).GetField("button")?.SetValue(item, button);
+        Engine.MakeAsset(button.gameObject);
+        return item;
     }
 
     static T New<T>(string name, params Type[] components) where T : Component

@@ -17,6 +17,7 @@ namespace UnityEngine
             ContractResolver = new __FieldResolver(),
             Converters = { new __ObjectConverter() },
             DateParseHandling = DateParseHandling.None,
+            ObjectCreationHandling = ObjectCreationHandling.Replace,
         };
 
         internal static bool IsSerialized(FieldInfo f)

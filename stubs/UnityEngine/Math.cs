@@ -9,7 +9,7 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###})", x, y); }
+        public override string ToString() { return string.Format("({0}, {1})", Mathf.Text(x), Mathf.Text(y)); }
     }
 
     public struct Vector3
@@ -39,7 +39,7 @@ namespace UnityEngine
         public static Vector3 Min(Vector3 a, Vector3 b) { return new Vector3(MathF.Min(a.x, b.x), MathF.Min(a.y, b.y), MathF.Min(a.z, b.z)); }
         public static Vector3 Max(Vector3 a, Vector3 b) { return new Vector3(MathF.Max(a.x, b.x), MathF.Max(a.y, b.y), MathF.Max(a.z, b.z)); }
 
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:0.###}, {1:0.###}, {2:0.###})", x, y, z); }
+        public override string ToString() { return string.Format("({0}, {1}, {2})", Mathf.Text(x), Mathf.Text(y), Mathf.Text(z)); }
     }
 
     /// <summary>Rotations as unit quaternions; Euler angles turn about z, then x, then y, as in Unity.</summary>
@@ -195,6 +195,8 @@ namespace UnityEngine
     {
         public static int Abs(int value) { return Math.Abs(value); }
         public static float Abs(float value) { return Math.Abs(value); }
+        /// <summary>To three decimals, without a minus on a rounded zero.</summary>
+        internal static string Text(float value) { return (MathF.Round(value, 3) + 0f).ToString("0.###", CultureInfo.InvariantCulture); }
         public static int RoundToInt(float value) { return (int)Math.Round(value, MidpointRounding.ToEven); }
     }
 

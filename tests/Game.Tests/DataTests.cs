@@ -123,17 +123,10 @@ public class DataTests
     [Fact]
     public void BindingsHangUnderTheirParentAndGoWithIt()
     {
-        data.userShipModuleHandler.Purchase(player.id, 1);
-        data.userShipModuleHandler.Purchase(player.id, 3);
-        DataUserShip ship = new DataUserShip { userId = player.id, name = "Scout" };
-        data.userShipHandler.Add(ship);
-        Scenes.game.UpdatePlayer();
-        DataUserShipModule core = player.unusedUserShipModules[0], thruster = player.unusedUserShipModules[1];
-        DataUserShipModuleBinding coreBinding = new DataUserShipModuleBinding { userShipId = ship.id, userShipModuleToId = core.id };
-        data.userShipModuleBindingHandler.Add(coreBinding);
-        data.userShipModuleBindingHandler.Add(new DataUserShipModuleBinding { userShipId = ship.id, userShipModuleFromId = core.id, userShipModuleToId = thruster.id, shipModuleAnchorFromId = 1, shipModuleAnchorToId = 8 });
+        DataUserShip ship = Ships.CoreAndThruster("Scout");
 
         data.userShipHandler.Reload(ship);
+        DataUserShipModuleBinding coreBinding = ship.userShipModuleBindings[0];
         Assert.True(ship.playable);
         Assert.Equal(coreBinding.id, ship.userShipModuleBindings[1].parentBindingId);
         Assert.Equal((60f, 25f), (ship.healthCapacity, ship.speed));

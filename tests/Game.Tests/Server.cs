@@ -22,3 +22,22 @@ public static class Server
         }
     }
 }
+
+public static class Ships
+{
+    /// <summary>A new ship of the player with a Core and, on the core's right anchor, a Thruster.</summary>
+    public static DataUserShip CoreAndThruster(string name)
+    {
+        Data data = Scenes.data;
+        DataUser player = Scenes.game.player;
+        data.userShipModuleHandler.Purchase(player.id, 1);
+        data.userShipModuleHandler.Purchase(player.id, 3);
+        DataUserShip ship = new DataUserShip { userId = player.id, name = name };
+        data.userShipHandler.Add(ship);
+        Scenes.game.UpdatePlayer();
+        DataUserShipModule core = player.unusedUserShipModules[0], thruster = player.unusedUserShipModules[1];
+        data.userShipModuleBindingHandler.Add(new DataUserShipModuleBinding { userShipId = ship.id, userShipModuleToId = core.id });
+        data.userShipModuleBindingHandler.Add(new DataUserShipModuleBinding { userShipId = ship.id, userShipModuleFromId = core.id, userShipModuleToId = thruster.id, shipModuleAnchorFromId = 4, shipModuleAnchorToId = 8 });
+        return ship;
+    }
+}
