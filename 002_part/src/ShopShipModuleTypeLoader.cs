@@ -71,9 +71,13 @@ public class ShopShipModuleTypeLoader : MonoBehaviour {
         game.Reload(null);
     }
 
+    /// <summary>
+    /// Clears every preview: on a reload the selected module and the first type's first module are
+    /// both shown in one frame, before the deferred destroys.
+    /// </summary>
     public void UnloadShipModule() {
-        if (shipModulePreview.transform.childCount == 1) {
-            Destroy(shipModulePreview.transform.GetChild(0).gameObject);
+        foreach (Transform child in shipModulePreview.transform) {
+            Destroy(child.gameObject);
         }
     }
 
