@@ -40,7 +40,8 @@ public static class Scenes
         {
             case "menu": Menu(); break;
             case "hangar": Hangar(); break;
-            case "garage": case "shop": case "world": GameScene(null); break;
+            case "shop": Shop(); break;
+            case "garage": case "world": GameScene(null); break;
             default: throw new ArgumentException("no scene " + name);
         }
     }
@@ -123,6 +124,24 @@ public static class Scenes
         list.showIfEmpty = UI<Text>("No Ships", list.transform).gameObject;
         list.buttonPrefab = Prefab<HangarUserShipButton>("Ship Button");
         GameScene(null, hangar.Loaded, list.Loaded);
+    }
+
+    static void Shop()
+    {
+        ShopShipModuleTypeLoader loader = New<ShopShipModuleTypeLoader>("Shop");
+        loader.game = game;
+        loader.shipModulePreview = new GameObject("Preview");
+        Transform ui = new GameObject("Canvas", typeof(RectTransform)).transform;
+        Texts(loader, ui);
+        loader.buyButton = UIButton("Buy", ui, loader.Purchase);
+        loader.scrollBar = UI<UIScrollbar>("Module Bar", ui);
+        loader.scrollBar.scrollbar = UI<Scrollbar>("Scrollbar", loader.scrollBar.transform);
+        loader.scrollBar.onSelect.AddListener(loader.LoadShipModule);
+        ShopShipModuleTypeList list = New<ShopShipModuleTypeList>("Type List");
+        list.panel = UI<RectTransform>("Types", list.transform);
+        list.loader = loader;
+        list.buttonPrefab = Prefab<ShopShipModuleTypeButton>("Type Button");
+        GameScene(null, loader.Loaded, list.Loaded);
     }
 
     /// <summary>A Text for each of the controller's Text fields, named after the field.</summary>
