@@ -41,7 +41,8 @@ public static class Scenes
             case "menu": Menu(); break;
             case "hangar": Hangar(); break;
             case "shop": Shop(); break;
-            case "garage": case "world": GameScene(null); break;
+            case "garage": Garage(); break;
+            case "world": GameScene(null); break;
             default: throw new ArgumentException("no scene " + name);
         }
     }
@@ -142,6 +143,39 @@ public static class Scenes
         list.loader = loader;
         list.buttonPrefab = Prefab<ShopShipModuleTypeButton>("Type Button");
         GameScene(null, loader.Loaded, list.Loaded);
+    }
+
+    static void Garage()
+    {
+        GarageUserShipBuilder garage = New<GarageUserShipBuilder>("Garage");
+        garage.game = game;
+        garage.userShipPreview = new GameObject("Ship Preview");
+        garage.shipModulePreview = new GameObject("Module Preview");
+        garage.shipCameraContainer = new GameObject("Ship Camera").transform;
+        garage.isHullConnector = Handle("Hull Handle");
+        garage.isNotHullConnector = Handle("Handle");
+        Transform ui = new GameObject("Canvas", typeof(RectTransform)).transform;
+        garage.shipLocator = UI<RectTransform>("Ship Locator", ui);
+        garage.shipLocator.position = new Vector3(Camera.WIDTH / 2f, Camera.HEIGHT / 2f, 0);
+        garage.shipLocator.sizeDelta = new Vector2(600, 600);
+        garage.shipZoom = UI<Scrollbar>("Zoom", ui);
+        garage.shipZoom.onValueChanged.AddListener(garage.SetZoom);
+        Texts(garage, ui);
+        UIButton("Set Core", ui, garage.SetCore);
+        UIButton("Sell", ui, garage.Sell);
+        UIButton("Hangar", ui, () => garage.Goto("hangar"));
+        GarageUserShipList list = New<GarageUserShipList>("Ship List");
+        list.panel = UI<RectTransform>("Ships", list.transform);
+        list.showIfEmpty = UI<Text>("No Ships", list.transform).gameObject;
+        list.buttonPrefab = Prefab<GarageUserShipButton>("Ship Button");
+        GameScene(null, garage.Loaded, list.Loaded);
+    }
+
+    static GarageAnchorDragger Handle(string name)
+    {
+        GarageAnchorDragger handle = New<GarageAnchorDragger>(name);
+        Engine.MakeAsset(handle.gameObject);
+        return handle;
     }
 
     /// <summary>A Text for each of the controller's Text fields, named after the field.</summary>
