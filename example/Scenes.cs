@@ -42,7 +42,7 @@ public static class Scenes
             case "hangar": Hangar(); break;
             case "shop": Shop(); break;
             case "garage": Garage(); break;
-            case "world": GameScene(null); break;
+            case "world": World(); break;
             default: throw new ArgumentException("no scene " + name);
         }
     }
@@ -169,6 +169,21 @@ public static class Scenes
         list.showIfEmpty = UI<Text>("No Ships", list.transform).gameObject;
         list.buttonPrefab = Prefab<GarageUserShipButton>("Ship Button");
         GameScene(null, garage.Loaded, list.Loaded);
+    }
+
+    static void World()
+    {
+        WorldSectorManager world = New<WorldSectorManager>("World");
+        world.game = game;
+        Transform ui = new GameObject("Canvas", typeof(RectTransform)).transform;
+        world.shipController = New<WorldShipController>("Ship Controller");
+        world.shipController.speed = UI<Scrollbar>("Speed", ui);
+        world.shipController.steering = UI<Scrollbar>("Steering", ui);
+        world.shipController.steering.value = 0.5f;
+        world.shipController.paralax = new Material("parallax");
+        world.shipCamera = New<WorldShipCamera>("Ship Camera");
+        New<ShipCamera>("Background Camera").bgMaterial = new Material("background");
+        GameScene(world.InitializeUserShip);
     }
 
     static GarageAnchorDragger Handle(string name)
