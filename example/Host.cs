@@ -42,7 +42,7 @@ public static class Host
             else if (words[0] == "drag")
             {
                 GameObject from = Find<IBeginDragHandler>(words[1]), to = Find<IDropHandler>(words[2]);
-                var pointer = new PointerEventData(EventSystem.current) { pointerDrag = from };
+                var pointer = new PointerEventData(EventSystem.current);
                 ExecuteEvents.Execute(from, pointer, ExecuteEvents.beginDragHandler);
                 ExecuteEvents.Execute(from, pointer, ExecuteEvents.dragHandler);
                 ExecuteEvents.Execute(to, pointer, ExecuteEvents.dropHandler);

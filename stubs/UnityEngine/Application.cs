@@ -66,8 +66,7 @@ namespace UnityEngine
 
     public class RangeAttribute : PropertyAttribute
     {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
+        public RangeAttribute(float min, float max) { }
     }
 
     public class SpaceAttribute : PropertyAttribute { }

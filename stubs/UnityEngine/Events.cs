@@ -15,7 +15,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> __listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { __listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { __listeners.Remove(call); }
         public void Invoke() { foreach (var l in __listeners.ToArray()) l(); }
     }
 
@@ -23,7 +22,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0>> __listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { __listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { __listeners.Remove(call); }
         public void Invoke(T0 arg0) { foreach (var l in __listeners.ToArray()) l(arg0); }
     }
 
@@ -31,7 +29,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0, T1>> __listeners = new List<UnityAction<T0, T1>>();
         public void AddListener(UnityAction<T0, T1> call) { __listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { __listeners.Remove(call); }
         public void Invoke(T0 arg0, T1 arg1) { foreach (var l in __listeners.ToArray()) l(arg0, arg1); }
     }
 }
@@ -56,8 +53,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        /// <summary>The object that the drag began on.</summary>
-        public GameObject pointerDrag;
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
 

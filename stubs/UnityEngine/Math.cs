@@ -8,7 +8,6 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
-        public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public override string ToString() { return string.Format("({0}, {1})", Mathf.Text(x), Mathf.Text(y)); }
     }
 
@@ -194,7 +193,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public static int Abs(int value) { return Math.Abs(value); }
-        public static float Abs(float value) { return Math.Abs(value); }
         /// <summary>To three decimals, without a minus on a rounded zero.</summary>
         internal static string Text(float value) { return (MathF.Round(value, 3) + 0f).ToString("0.###", CultureInfo.InvariantCulture); }
         public static int RoundToInt(float value) { return (int)Math.Round(value, MidpointRounding.ToEven); }

@@ -26,7 +26,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !IsNull(o); }
         public override bool Equals(object o) { return o is Object x ? this == x : o == null && IsNull(this); }
         public override int GetHashCode() { return __id; }
-        public override string ToString() { return name; }
 
         internal virtual void __Destroy() { destroyed = true; live.Remove(__id); }
 
@@ -79,8 +78,7 @@ namespace UnityEngine
 
         static GameObject __CloneTree(GameObject source, Dictionary<Object, Object> map)
         {
-            GameObject copy = new GameObject(source.name);
-            if (source.transform is RectTransform) copy.AddComponent<RectTransform>();
+            GameObject copy = new GameObject(source.name, source.transform.GetType());
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (Component c in source.components.Skip(1)) map[c] = copy.AddComponent(c.GetType());
@@ -108,16 +106,17 @@ namespace UnityEngine
 
         public GameObject() : this("New Game Object") { }
 
+        /// <summary>Its transform is a RectTransform where the types name one.</summary>
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            AddComponent(typeof(Transform));
+            Type transformType = components.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform);
+            AddComponent(transformType);
             Engine.objects.Add(this);
-            foreach (Type t in components) AddComponent(t);
+            foreach (Type t in components) if (t != transformType) AddComponent(t);
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return __active; } }
         public bool activeInHierarchy { get { return __active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value) { __active = value; }
@@ -128,16 +127,7 @@ namespace UnityEngine
         {
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
-            if (type == typeof(RectTransform) && components.Count > 0)
-            {
-                Transform old = transform;
-                components[0] = c;
-                Transform parent = old.parent;
-                old.SetParent(null, false);
-                ((Transform)c).SetParent(parent, false);
-                foreach (Transform child in old) child.SetParent((Transform)c, false);
-            }
-            else components.Add(c);
+            components.Add(c);
             return c;
         }
 

@@ -32,7 +32,6 @@ namespace UnityEngine.UI
     {
         public class ScrollEvent : UnityEvent<float> { }
         [SerializeField] float m_Value;
-        public float size = 0.2f;
         public int numberOfSteps;
         public ScrollEvent onValueChanged = new ScrollEvent();
 
