@@ -227,7 +227,7 @@ public static class Scenes
     {
         GameObject go = new GameObject(name, typeof(RectTransform));
         go.transform.SetParent(parent, false);
-        return go.AddComponent<T>();
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
     static Button UIButton(string name, Transform parent, UnityAction onClick)
