@@ -113,18 +113,25 @@ public class UserShip : MonoBehaviour {
       module.transform.position -= offset;
     }
 
-    // set the collider to the whole ship
-    BoxCollider col2 = gameObject.AddComponent<BoxCollider>();
+    // set the collider to the whole ship; a rebuild reuses the first build's collider and rigidbody
+    BoxCollider col2 = gameObject.GetComponent<BoxCollider>();
+    if (col2 == null) {
+      col2 = gameObject.AddComponent<BoxCollider>();
+    }
     col2.center = Vector3.zero;
     col2.size = bound.size;
     col2.isTrigger = true;
 
     // add rigidbody so that collision events work
-    Rigidbody rigid = gameObject.AddComponent<Rigidbody>();
+    Rigidbody rigid = gameObject.GetComponent<Rigidbody>();
+    if (rigid == null) {
+      rigid = gameObject.AddComponent<Rigidbody>();
+    }
     rigid.isKinematic = true;
     rigid.useGravity = false;
 
-    // add listeners
+    // add listeners, in place of those of an earlier build
+    onSectorTransition.RemoveAllListeners();
     onSectorTransition.AddListener(delegate(Sector sector, bool enter) {
       WorldSectorManager wsm = FindObjectOfType<WorldSectorManager>();
       if (wsm != null) {

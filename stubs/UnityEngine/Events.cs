@@ -29,6 +29,7 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction<T0, T1>> __listeners = new List<UnityAction<T0, T1>>();
         public void AddListener(UnityAction<T0, T1> call) { __listeners.Add(call); }
+        public void RemoveAllListeners() { __listeners.Clear(); }
         public void Invoke(T0 arg0, T1 arg1) { foreach (var l in __listeners.ToArray()) l(arg0, arg1); }
     }
 }

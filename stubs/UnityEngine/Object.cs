@@ -123,8 +123,10 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
+        /// <summary>As the engine, null where the object already holds a Transform or a Rigidbody.</summary>
         public Component AddComponent(Type type)
         {
+            if ((typeof(Transform).IsAssignableFrom(type) && components.Count > 0) || (type == typeof(Rigidbody) && GetComponent<Rigidbody>() != null)) return null;
             var c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);

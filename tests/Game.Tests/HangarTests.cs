@@ -119,5 +119,9 @@ public class HangarTests
         ship.RebuildShip();
         Engine.Frame();
         Assert.Equal(new[] { "Core", "Thruster" }, ship.GetComponentsInChildren<ShipModule>().Select(m => m.shipModule.name));
+
+        ship.RebuildShip();
+        Assert.Single(ship.gameObject.GetComponents<BoxCollider>());
+        Assert.True(ship.GetComponent<Rigidbody>().isKinematic);
     }
 }
