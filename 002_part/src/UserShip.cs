@@ -208,7 +208,7 @@ public class UserShip : MonoBehaviour {
           // it, then undoes the to-anchor's local rotation so the two anchors face each other.
           shipModule.transform.eulerAngles = fromAnchor.transform.eulerAngles;
           shipModule.transform.Rotate(new Vector3(0f, 180f, 0f));
-          shipModule.transform.Rotate(-toAnchor.transform.localEulerAngles);
+          shipModule.transform.rotation *= Quaternion.Inverse(toAnchor.transform.localRotation);
 
           // After rotating, the module is moved so its to-anchor lands exactly on the from-anchor.
           Vector3 offset = fromAnchor.transform.position - toAnchor.transform.position;
