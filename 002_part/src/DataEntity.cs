@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -18,13 +19,12 @@ public class DataEntity : DataInstance
     {
         WWWForm form = new WWWForm();
 
-        // Floats are sent with the current culture's ToString, so the decimal separator depends on
-        // the machine locale.
-        form.AddField("x", x.ToString());
-        form.AddField("y", y.ToString());
-        form.AddField("scale", scale.ToString());
-        form.AddField("matter", matter.ToString());
-        form.AddField("matterGeneration", matterGeneration.ToString());
+        // Floats are sent in the invariant culture, with a point whatever the machine's locale.
+        form.AddField("x", x.ToString(CultureInfo.InvariantCulture));
+        form.AddField("y", y.ToString(CultureInfo.InvariantCulture));
+        form.AddField("scale", scale.ToString(CultureInfo.InvariantCulture));
+        form.AddField("matter", matter.ToString(CultureInfo.InvariantCulture));
+        form.AddField("matterGeneration", matterGeneration.ToString(CultureInfo.InvariantCulture));
         // Int overload of AddField; sectorId is not sent in this form.
         form.AddField("variant", variant);
         form.AddField("entityTypeId", entityTypeId);

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -11,10 +12,10 @@ public class DataEntityType : DataInstanceObject
     {
         WWWForm form = new WWWForm();
 
-        // Floats are formatted with the current culture, as in the other forms.
+        // Floats are formatted in the invariant culture, as in the other forms.
         form.AddField("name", name);
-        form.AddField("minMatterGeneration", minMatterGeneration.ToString());
-        form.AddField("maxMatterGeneration", maxMatterGeneration.ToString());
+        form.AddField("minMatterGeneration", minMatterGeneration.ToString(CultureInfo.InvariantCulture));
+        form.AddField("maxMatterGeneration", maxMatterGeneration.ToString(CultureInfo.InvariantCulture));
         form.AddField("prefabInstanceId", prefabInstanceId);
 
         return form;

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -45,15 +46,14 @@ public class DataShipModule : DataInstanceObject
         form.AddField("name", name);
         form.AddField("cost", cost);
         form.AddField("shipModuleTypeId", shipModuleTypeId);
-        form.AddField("healthCapacity", healthCapacity.ToString());
-        form.AddField("healthGeneration", healthGeneration.ToString());
-        form.AddField("energyCapacity", energyCapacity.ToString());
-        form.AddField("energyGeneration", energyGeneration.ToString());
-        form.AddField("energyConsumption", energyConsumption.ToString());
-        // A null energyConsumptionType makes this line throw when the form is built.
-        form.AddField("energyConsumptionType", energyConsumptionType.ToString());
-        form.AddField("steering", steering.ToString());
-        form.AddField("speed", speed.ToString());
+        form.AddField("healthCapacity", healthCapacity.ToString(CultureInfo.InvariantCulture));
+        form.AddField("healthGeneration", healthGeneration.ToString(CultureInfo.InvariantCulture));
+        form.AddField("energyCapacity", energyCapacity.ToString(CultureInfo.InvariantCulture));
+        form.AddField("energyGeneration", energyGeneration.ToString(CultureInfo.InvariantCulture));
+        form.AddField("energyConsumption", energyConsumption.ToString(CultureInfo.InvariantCulture));
+        form.AddField("energyConsumptionType", energyConsumptionType);
+        form.AddField("steering", steering.ToString(CultureInfo.InvariantCulture));
+        form.AddField("speed", speed.ToString(CultureInfo.InvariantCulture));
         form.AddField("prefabInstanceId", prefabInstanceId);
 
         return form;

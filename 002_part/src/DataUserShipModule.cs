@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -17,7 +18,7 @@ public class DataUserShipModule : DataInstance
 
         form.AddField("userId", userId);
         form.AddField("shipModuleId", shipModuleId);
-        form.AddField("paid", paid.ToString());
+        form.AddField("paid", paid.ToString(CultureInfo.InvariantCulture));
 
 
         // purchased is sent only when non-empty, leaving it out of the request otherwise.

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -78,6 +79,29 @@ public class DataTests
         types.Remove(created.id);
         Assert.Null(types.Get(created.id));
         Assert.Null(types.Instantiate(created.id));
+    }
+
+    [Fact]
+    public void FormsSendFractionsWithAPointWhateverTheLocaleAndAModuleWithoutAConsumptionType()
+    {
+        DataShipModule module = new DataShipModule { name = "Probe", healthCapacity = 2.5f };
+        DataEntityType type = new DataEntityType { name = "Dust", maxMatterGeneration = 0.5f };
+        DataEntity entity = new DataEntity { x = 0.25f, entityTypeId = 1 };
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            data.shipModuleHandler.Add(module);
+            data.entityTypeHandler.Add(type);
+            data.entityHandler.Add(entity);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
+
+        Assert.NotEqual(0, module.id);
+        Assert.Equal((2.5f, 0.5f, 0.25f), (module.healthCapacity, type.maxMatterGeneration, entity.x));
     }
 
     [Fact]
