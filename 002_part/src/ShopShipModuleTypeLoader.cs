@@ -66,9 +66,10 @@ public class ShopShipModuleTypeLoader : MonoBehaviour {
 
 	public bool CanPurchase() { if(loadedShipModule != null) { return game.player.matter >= loadedShipModule.cost; } return false; }
     public void Purchase() {
-        // The reload is started straight away, without waiting for the purchase to finish.
-        game.data.userShipModuleHandler.Purchase(game.player.id, loadedShipModule.id, null);
-        game.Reload(null);
+        // The reload waits for the purchase, so that it shows the new matter and owned count.
+        game.data.userShipModuleHandler.Purchase(game.player.id, loadedShipModule.id, delegate(WWW www) {
+            game.Reload(null);
+        });
     }
 
     /// <summary>
