@@ -10,41 +10,28 @@ public partial class colorjs : global::UnityEngine.MonoBehaviour
 		global::UnityEngine.Color c;
 		c = global::UnityEngine.Color.red;
 		this.lt = GetComponent<global::UnityEngine.Light>();
-		float r;
-		r = 1;
-		float r2;
-		r2 = global::UnityEngine.Random.Range(0.1f, 1f);
-		float g;
-		g = global::UnityEngine.Random.Range(0.1f, 1f);
-		float b;
-		b = global::UnityEngine.Random.Range(0.1f, 1f);
-		float r3;
-		r3 = 1;
-		float r4;
-		r4 = global::UnityEngine.Random.Range(0.1f, 1f);
-		float g2;
-		g2 = global::UnityEngine.Random.Range(0.1f, 1f);
-		float b2;
-		b2 = global::UnityEngine.Random.Range(0.1f, 1f);
-		float r5;
-		r5 = 1;
-		float lightIntensity;
+		float redTintGreen = global::UnityEngine.Random.Range(0.1f, 1f);
+		float redTintBlue = global::UnityEngine.Random.Range(0.1f, 1f);
+		float greenTintRed = global::UnityEngine.Random.Range(0.1f, 1f);
+		float greenTintBlue = global::UnityEngine.Random.Range(0.1f, 1f);
+		float blueTintRed = global::UnityEngine.Random.Range(0.1f, 1f);
+		float blueTintGreen = global::UnityEngine.Random.Range(0.1f, 1f);
 		// The integer overload excludes its maximum, so the intensity is a whole number from 0 to
 		// 7.
-		lightIntensity = global::UnityEngine.Random.Range(0, 8);
+		float lightIntensity = global::UnityEngine.Random.Range(0, 8);
 		// Each branch keeps one channel at 1 and the other two between 0.1 and 1, giving a red,
 		// green or blue tint.
 		if (global::UnityEngine.Random.Range(1, 3) == 1)
 		{
-			c = new global::UnityEngine.Color(r, r2, g);
+			c = new global::UnityEngine.Color(1, redTintGreen, redTintBlue);
 		}
 		else if (global::UnityEngine.Random.Range(1, 3) == 2)
 		{
-			c = new global::UnityEngine.Color(b, r3, r4);
+			c = new global::UnityEngine.Color(greenTintRed, 1, greenTintBlue);
 		}
 		else
 		{
-			c = new global::UnityEngine.Color(g2, b2, r5);
+			c = new global::UnityEngine.Color(blueTintRed, blueTintGreen, 1);
 		}
 		// Needs a Light on the same GameObject.
 		this.lt.color = c;

@@ -14,36 +14,24 @@ public partial class colortime : global::UnityEngine.MonoBehaviour
 		duration = global::UnityEngine.Random.Range(3f, 5f);
 		duration += 1;
 		rend = GetComponent<global::UnityEngine.Renderer>();
-		float r;
-		r = 1;
-		float r2;
 		// The channel fixed at 1 sets the tint; the other two stay between 0.5 and 0.7.
-		r2 = global::UnityEngine.Random.Range(0.5f, 0.7f);
-		float g;
-		g = global::UnityEngine.Random.Range(0.5f, 0.7f);
-		float b;
-		b = global::UnityEngine.Random.Range(0.5f, 0.7f);
-		float r3;
-		r3 = 1;
-		float r4;
-		r4 = global::UnityEngine.Random.Range(0.5f, 0.7f);
-		float g2;
-		g2 = global::UnityEngine.Random.Range(0.5f, 0.7f);
-		float b2;
-		b2 = global::UnityEngine.Random.Range(0.5f, 0.7f);
-		float r5;
-		r5 = 1;
+		float redTintGreen = global::UnityEngine.Random.Range(0.5f, 0.7f);
+		float redTintBlue = global::UnityEngine.Random.Range(0.5f, 0.7f);
+		float greenTintRed = global::UnityEngine.Random.Range(0.5f, 0.7f);
+		float greenTintBlue = global::UnityEngine.Random.Range(0.5f, 0.7f);
+		float blueTintRed = global::UnityEngine.Random.Range(0.5f, 0.7f);
+		float blueTintGreen = global::UnityEngine.Random.Range(0.5f, 0.7f);
 		if (global::UnityEngine.Random.Range(1, 3) == 1)
 		{
-			colorStart = new global::UnityEngine.Color(r, r2, g);
+			colorStart = new global::UnityEngine.Color(1, redTintGreen, redTintBlue);
 		}
 		else if (global::UnityEngine.Random.Range(1, 3) == 2)
 		{
-			colorStart = new global::UnityEngine.Color(b, r3, r4);
+			colorStart = new global::UnityEngine.Color(greenTintRed, 1, greenTintBlue);
 		}
 		else
 		{
-			colorStart = new global::UnityEngine.Color(g2, b2, r5);
+			colorStart = new global::UnityEngine.Color(blueTintRed, blueTintGreen, 1);
 		}
 		// Reading material gives this renderer its own material instance, so each object keeps its
 		// own tint.
