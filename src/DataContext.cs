@@ -82,7 +82,7 @@ public class DataContext : ScriptableObject
 				this.proxy = go.GetComponent<DataContextProxy>();
 			}
 
-			this.proxy.StartCoroutine(__DoRequest((Application.isEditor ? this.url : url) + uri, form, action, error, always, download, upload));
+			this.proxy.StartCoroutine(__DoRequest(this.url + uri, form, action, error, always, download, upload));
 		}
 	}
 

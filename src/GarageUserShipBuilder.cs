@@ -138,7 +138,7 @@ public class GarageUserShipBuilder : MonoBehaviour {
         foreach (ShipModuleAnchor anchor in anchors) {
             // Hull and non-hull anchors get different drag handle prefabs; each handle is told
             // which anchor it belongs to.
-            GameObject g = (GameObject) Instantiate(anchor.anchor.isHull?isHullConnector.gameObject:isNotHullConnector.gameObject);
+            GameObject g = Instantiate(anchor.anchor.isHull?isHullConnector.gameObject:isNotHullConnector.gameObject);
             g.transform.SetParent(anchor.transform, false);
             g.GetComponent<GarageAnchorDragger>().anchor = anchor;
         }
@@ -198,7 +198,7 @@ public class GarageUserShipBuilder : MonoBehaviour {
 
         ShipModuleAnchor[] anchors = shipModule.GetComponentsInChildren<ShipModuleAnchor>();
         foreach (ShipModuleAnchor anchor in anchors) {
-            GameObject g = (GameObject) Instantiate(anchor.anchor.isHull?isHullConnector.gameObject:isNotHullConnector.gameObject);
+            GameObject g = Instantiate(anchor.anchor.isHull?isHullConnector.gameObject:isNotHullConnector.gameObject);
             g.transform.SetParent(anchor.transform, false);
             g.GetComponent<GarageAnchorDragger>().anchor = anchor;
         }

@@ -140,7 +140,7 @@ public class WorldSectorManager : MonoBehaviour {
         s.sector = dataSector;
         foreach (DataEntity entity in s.sector.entities) {
             GameObject prefab = game.data.entityTypeHandler.GetPrefab(entity.entityTypeId);
-            GameObject g = (GameObject) Instantiate(prefab);
+            GameObject g = Instantiate(prefab);
             // Ensures every spawned entity prefab carries an Entity component.
             if (g.GetComponent<Entity>() == null) { g.AddComponent<Entity>(); }
             Entity e = g.GetComponent<Entity>();
