@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class Blackhole : MonoBehaviour {
 
 	public Renderer rend;
-	private float scaleY = 1f;
+	private float offsetY = 1f;
 	public float versneller = 0.006f;
 	// Use this for initialization
 	void Start(){
@@ -14,8 +14,8 @@ public class Blackhole : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Offset grows by versneller every frame, so scroll speed follows frame rate.
-		scaleY = scaleY + versneller;
-		rend.material.SetTextureOffset ("_MainTex", new Vector2(0,scaleY));
+		offsetY = offsetY + versneller;
+		rend.material.SetTextureOffset ("_MainTex", new Vector2(0,offsetY));
 	
 	}
 

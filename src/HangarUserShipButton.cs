@@ -12,9 +12,9 @@ public class HangarUserShipButton : MonoBehaviour, IPointerClickHandler {
 
     public void Start() {
         // Looked up once at Start; with no HangarInitiator the click does nothing.
-        HangarInitiator builder = FindObjectOfType<HangarInitiator>();
+        HangarInitiator hangar = FindObjectOfType<HangarInitiator>();
 		GetComponent<Button>().onClick.AddListener(delegate {
-            if (builder != null) builder.LoadUserShip(userShip);
+            if (hangar != null) hangar.LoadUserShip(userShip);
         });
 
         label.text = userShip.name;

@@ -17,11 +17,10 @@ public class Sector : MonoBehaviour {
     NorthWest
   }
   const float SIZE = 100f;
-  const float BOUNDDOTDIVIDER = 50f;
+  const float HALF_SIZE = 50f;
   public DataSectorEntities sector;
   public WorldSectorManager sectorManager;
   public System.Collections.Generic.List<Entity> entities = new System.Collections.Generic.List<Entity>();
-  BoxCollider __collider;
 
   public void Start() {
     Debug.Log(string.Format("loaded sector {0} on {1},{2}", sector.id.ToString(), sector.x.ToString(), sector.y.ToString()));
@@ -30,7 +29,7 @@ public class Sector : MonoBehaviour {
     BoxCollider c = gameObject.AddComponent<BoxCollider>();
     // The collider is offset by half a side because the sector's origin is its corner, so the box
     // spans 0..100 on x and z rather than being centred on the origin.
-    c.center = new Vector3(BOUNDDOTDIVIDER, 0f, BOUNDDOTDIVIDER);
+    c.center = new Vector3(HALF_SIZE, 0f, HALF_SIZE);
     c.size = new Vector3(SIZE, 0.1f, SIZE);
     c.isTrigger = true;
   }
@@ -176,11 +175,11 @@ public class Sector : MonoBehaviour {
   public void OnDrawGizmos() {
     if (sectorManager != null && sectorManager.currentSector == this) {
       Gizmos.color = Color.blue;
-      Gizmos.DrawWireCube(new Vector3(sector.x * SIZE + BOUNDDOTDIVIDER, 0f, sector.y * SIZE + BOUNDDOTDIVIDER), new Vector3(SIZE, 0.15f, SIZE));
+      Gizmos.DrawWireCube(new Vector3(sector.x * SIZE + HALF_SIZE, 0f, sector.y * SIZE + HALF_SIZE), new Vector3(SIZE, 0.15f, SIZE));
     }
     else {
       Gizmos.color = Color.green;
-      Gizmos.DrawWireCube(new Vector3(sector.x * SIZE + BOUNDDOTDIVIDER, 0f, sector.y * SIZE + BOUNDDOTDIVIDER), new Vector3(SIZE, 0.1f, SIZE));
+      Gizmos.DrawWireCube(new Vector3(sector.x * SIZE + HALF_SIZE, 0f, sector.y * SIZE + HALF_SIZE), new Vector3(SIZE, 0.1f, SIZE));
     }
     Gizmos.color = Color.white;
     Gizmos.DrawSphere(new Vector3(sector.x * SIZE + 1f, 0f, sector.y * SIZE + 1f), 2f);

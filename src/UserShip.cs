@@ -114,13 +114,13 @@ public class UserShip : MonoBehaviour {
     }
 
     // set the collider to the whole ship; a rebuild reuses the first build's collider and rigidbody
-    BoxCollider col2 = gameObject.GetComponent<BoxCollider>();
-    if (col2 == null) {
-      col2 = gameObject.AddComponent<BoxCollider>();
+    BoxCollider shipCollider = gameObject.GetComponent<BoxCollider>();
+    if (shipCollider == null) {
+      shipCollider = gameObject.AddComponent<BoxCollider>();
     }
-    col2.center = Vector3.zero;
-    col2.size = bound.size;
-    col2.isTrigger = true;
+    shipCollider.center = Vector3.zero;
+    shipCollider.size = bound.size;
+    shipCollider.isTrigger = true;
 
     // add rigidbody so that collision events work
     Rigidbody rigid = gameObject.GetComponent<Rigidbody>();
@@ -174,13 +174,13 @@ public class UserShip : MonoBehaviour {
   void __ConstructFromBindings(DataUserShipModuleBinding currentBinding, List<DataUserShipModuleBinding> bindingCollection, List<DataUserShipModule> moduleCollection, List<ShipModule> shipModules) {
     Debug.Log(string.Format("Going through child bindings of binding #{0}", currentBinding.id));
 
-    DataUserShipModule fromModule = moduleCollection.Find(delegate(DataUserShipModule sm) {
+    DataUserShipModule toModule = moduleCollection.Find(delegate(DataUserShipModule sm) {
       return sm.id == currentBinding.userShipModuleToId;
     });
 
-    ShipModule shipModule = data.shipModuleHandler.Instantiate(fromModule.shipModuleId);
-    shipModule.userShipModule = fromModule;
-    shipModule.name = string.Format("{0}#{1}", shipModule.name, fromModule.id);
+    ShipModule shipModule = data.shipModuleHandler.Instantiate(toModule.shipModuleId);
+    shipModule.userShipModule = toModule;
+    shipModule.name = string.Format("{0}#{1}", shipModule.name, toModule.id);
     shipModule.transform.SetParent(transform, false);
 
     if (currentBinding.userShipModuleFromId != 0) {

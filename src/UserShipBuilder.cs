@@ -22,16 +22,13 @@ public class UserShipBuilder : MonoBehaviour {
     });
   }
 
-  /// <summary>
-  /// thisAnchor belongs to fromModule and thatAnchor to toModule.
-  /// </summary>
-  public void AddUserShipModuleBinding(DataUserShipModule fromModule, DataUserShipModule toModule, DataShipModuleAnchor thisAnchor, DataShipModuleAnchor thatAnchor, Action done = null) {
+  public void AddUserShipModuleBinding(DataUserShipModule fromModule, DataUserShipModule toModule, DataShipModuleAnchor fromAnchor, DataShipModuleAnchor toAnchor, Action done = null) {
     DataUserShipModuleBinding addBinding = new DataUserShipModuleBinding();
     addBinding.userShipId = userShip.userShip.id;
     addBinding.userShipModuleFromId = fromModule.id;
     addBinding.userShipModuleToId = toModule.id;
-    addBinding.shipModuleAnchorFromId = thisAnchor.id;
-    addBinding.shipModuleAnchorToId = thatAnchor.id;
+    addBinding.shipModuleAnchorFromId = fromAnchor.id;
+    addBinding.shipModuleAnchorToId = toAnchor.id;
 
     data.userShipModuleBindingHandler.Add(addBinding, delegate(DataUserShipModuleBinding arg1, WWW arg2) {
       if (done != null) {
