@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
@@ -62,7 +61,7 @@ public abstract class DataHandlerObject<T, U, V>
             if (instance.prefab)
             {
                 // instantiate prefab
-                GameObject prefabObject = (GameObject)Object.Instantiate(instance.prefab, position, rotation) as GameObject;
+                GameObject prefabObject = Object.Instantiate(instance.prefab, position, rotation);
 
                 // set name
                 prefabObject.name = instance.name;
@@ -95,7 +94,7 @@ public abstract class DataHandlerObject<T, U, V>
         Retrieve((T[] instances, WWW www) =>
         {
             // store them in the collection
-            collection.instances = new List<T>(instances).ToArray();
+            collection.instances = instances;
 
             // done signal
             if (null != done)
@@ -141,7 +140,7 @@ public abstract class DataHandlerObject<T, U, V>
         // with its id.
         T instance = Get(id);
 
-        Edit(instance, (updatedEntityType, www) =>
+        Edit(instance, (updatedInstance, www) =>
         {
             // reload all
             Load((instances, www2) =>
@@ -165,9 +164,9 @@ public abstract class DataHandlerObject<T, U, V>
     {
         // Captured before the reload so the callback can still hand back the removed instance
         // after it leaves the cache.
-        T entityType = Get(id);
+        T instance = Get(id);
 
-        Delete(entityType, (updatedEntityType, www) =>
+        Delete(instance, (updatedInstance, www) =>
         {
             // reload all
             Load((instances, www2) =>
@@ -175,7 +174,7 @@ public abstract class DataHandlerObject<T, U, V>
 
                 if (null != done)
                 {
-                    done(entityType, www);
+                    done(instance, www);
                 }
             });
         });
